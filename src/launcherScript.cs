@@ -76,6 +76,23 @@ public partial class launcherScript : MonoBehaviour
 				this.sumoBody = s;
 				this.self = self_;
 			}
+
+			public override bool MoveNext()
+			{
+				switch (this._state)
+				{
+					case 0:
+						// The new sumo spawns inside this launcher's collider, so the two ignore
+						// each other until it has left.
+						global::UnityEngine.Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider);
+						return this.Yield(2, new WaitForSeconds(0.5f));
+					case 2:
+						global::UnityEngine.Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider, false);
+						this._state = 1;
+						break;
+				}
+				return false;
+			}
 		}
 	}
 

@@ -1,0 +1,45 @@
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Drives the host's scenes as a player would, with settings kept in a file of the test's own.</summary>
+public static class Play
+{
+    public static string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
+
+    /// <summary>The start command's output for these input lines.</summary>
+    public static string[] Lines(params string[] input)
+    {
+        PlayerPrefs.path = Prefs;
+        var output = new StringWriter();
+        Program.Run(new StringReader(string.Join("\n", input)), output);
+        return output.ToString().Split('\n', System.StringSplitOptions.RemoveEmptyEntries);
+    }
+
+    /// <summary>Loads a scene straight away, as the start does for level 0.</summary>
+    public static void Load(int level)
+    {
+        PlayerPrefs.path = Prefs;
+        Engine.Reset();
+        Scenes.Register();
+        Engine.LoadLevel(level);
+    }
+
+    /// <summary>Runs frames for the seconds given, the keys pressed on the first.</summary>
+    public static void Run(float seconds, params KeyCode[] keys)
+    {
+        int frames = System.Math.Max(1, (int)System.Math.Round(seconds * 60));
+        for (int i = 0; i < frames; i++)
+        {
+            Input.Hold(keys, i == 0);
+            Engine.Frame();
+        }
+        Input.Hold(new KeyCode[0], false);
+    }
+
+    public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
+    public static T One<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().Single();
+}
