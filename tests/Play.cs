@@ -8,7 +8,17 @@ using Xunit;
 /// <summary>Drives the host's scenes as a player would, with settings kept in a file of the test's own.</summary>
 public static class Play
 {
-    public static string Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
+    public static string Prefs;
+
+    /// <summary>A new settings file and the default screen, for a test of its own.</summary>
+    public static void Fresh()
+    {
+        Prefs = Path.Combine(Path.GetTempPath(), "prefs-" + System.Guid.NewGuid() + ".txt");
+        Screen.SetResolution(1280, 720, false);
+    }
+
+    /// <summary>The output for these lines after the splash, the title and the 0.85 s way into the main menu.</summary>
+    public static string[] Menu(params string[] input) => Lines(new[] { "5", "Space", "1" }.Concat(input).ToArray());
 
     /// <summary>The start command's output for these input lines.</summary>
     public static string[] Lines(params string[] input)
