@@ -60,7 +60,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("a hat!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("another hat!");
-            ((launcherScript)launcher).AddHat ();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddHat());
         }
         else if (rng <= hatProb + glasProb)
         {
@@ -69,7 +69,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("cool new shades!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("another pair of shades!");
-            ((launcherScript)launcher).AddGlasses ();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddGlasses());
         }
         else if (rng <= hatProb + glasProb + watchProb)
         {
@@ -78,7 +78,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("a watch!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("another watch!");
-            ((launcherScript)launcher).AddWatch();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddWatch());
         }
         else if (rng <= hatProb + glasProb + watchProb + tanProb)
         {
@@ -87,7 +87,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("a sexy spray tan!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("more spray tan!");
-            ((launcherScript)launcher).AddTan ();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddTan());
         }
         else if (rng <= hatProb + glasProb + watchProb + tanProb + chainProb)
         {
@@ -96,7 +96,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("an icy chain!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("another chain!");
-            ((launcherScript)launcher).AddChain ();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddChain());
         }
         else
         {
@@ -107,7 +107,7 @@ public class Guy
                 ((accessorizerScript)theAccessorizer).DisplayMessage("hair of the future!");
             else
                 ((accessorizerScript)theAccessorizer).DisplayMessage("a fresh new hair color!");
-            ((launcherScript)launcher).AddHair ();
+            ((launcherScript)launcher).StartCoroutine(((launcherScript)launcher).AddHair());
         }
     }
 }

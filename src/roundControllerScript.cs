@@ -455,7 +455,7 @@ public class roundControllerScript : MonoBehaviour
 	public void RoundWon(bool byP1) {
 		UIcontrol = false;
 		
-		((podiumScript)podium).Begin(byP1);
+		StartCoroutine(((podiumScript)podium).Begin(byP1));
 		
 	}
 	
