@@ -250,7 +250,7 @@ public static class Scenes
         rc.plat.audioBreak = Clip("break");
         rc.plat.pole = Obj("pole").transform;
         rc.plat.pole.position = new Vector3(0, -4, 534);
-        var top = Obj("top", platform.transform, "platform");
+        var top = Obj("platformTop", platform.transform, "platform");
         top.transform.localPosition = new Vector3(0, 0.5f, 0);
         top.AddComponent<BoxCollider>();
         top.AddComponent<platformTopScript>().plat = rc.plat;

@@ -48,6 +48,7 @@ public static class Play
             Engine.Frame();
         }
         Input.Hold(new KeyCode[0], false);
+        Assert.Empty(Engine.Errors);
     }
 
     public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
