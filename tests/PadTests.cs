@@ -1,0 +1,64 @@
+using InControl;
+using UnityEngine;
+using Xunit;
+using static ArenaTests;
+
+public class PadTests
+{
+    static void Push(InputControl control, float value = 1, float seconds = 0.1f)
+    {
+        control.Set(value);
+        Play.Run(seconds);
+        control.Set(0);
+        Play.Run(0.1f);
+    }
+
+    [Fact]
+    public void PadsDriveTheMenusCannonsFireAndPause()
+    {
+        Play.Fresh();
+        Play.Load(1);
+        Play.Run(0.1f);
+        InputDevice one = new InputDevice(), two = new InputDevice();
+        InputManager.AttachDevice(one);
+        InputManager.AttachDevice(two);
+        try
+        {
+            var menu = Play.One<MenuScript>();
+            Push(one.MenuButton);
+            Assert.Equal(1, menu.currentM);
+            Play.Run(0.9f);
+            Push(two.LeftStickY, -1, 0.5f);
+            Assert.Equal(1, menu.MMSelection);
+            Push(one.DPadDown);
+            Push(one.Action1);
+            Play.Run(0.9f);
+            Assert.Equal(2, menu.currentM);
+            Push(two.Action2);
+            Play.Run(0.9f);
+            Assert.Equal(1, menu.currentM);
+
+            Play.Load(2);
+            Play.Run(1.2f);
+            var arrow1 = Play.One<arrowScript1>();
+            var arrow2 = Play.One<arrowScript2>();
+            float z1 = arrow1.transform.rotation.z, z2 = arrow2.transform.rotation.z, power = arrow1.power;
+            Push(two.DPadLeft, 1, 0.5f);
+            Push(one.LeftStickX, 0.5f, 0.5f);
+            Push(one.LeftStickY, 1, 0.5f);
+            Assert.True(arrow2.transform.rotation.z > z2 && arrow1.transform.rotation.z < z1);
+            Assert.Equal(power + 3 * 0.5f, arrow1.power, 1);
+            Push(one.MenuButton);
+            Assert.True(Play.One<pause_script>().paused);
+            Push(two.MenuButton);
+            Assert.False(Play.One<pause_script>().paused);
+            Push(two.Action3);
+            Assert.Equal(2, GameObject.FindGameObjectsWithTag("sumo").Length);
+        }
+        finally
+        {
+            InputManager.DetachDevice(one);
+            InputManager.DetachDevice(two);
+        }
+    }
+}
