@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Arena;
 
 /// <summary>The arena's jobs; contacts come from the stand-in's contact call, as physics would report them.</summary>
 public class ArenaTests
@@ -12,17 +13,7 @@ public class ArenaTests
         Play.Run(1.2f);
     }
 
-    public static roundControllerScript Round => Play.Find<roundControllerScript>("roundController");
-    public static Rigidbody Sumo(bool p1) => Object.FindObjectsOfType(typeof(sumoScript)).Cast<sumoScript>().Single(s => s.p1 == p1).rigidbody;
-    public static Collider Col(string name) => GameObject.Find(name).collider;
-    public static string Ko => Round.koText.gameObject.activeSelf ? Round.koText.text : "";
     static GameObject[] Tagged(string tag, string name) => GameObject.FindGameObjectsWithTag(tag).Where(g => g.name.StartsWith(name)).ToArray();
-
-    /// <summary>Both sumos at rest, so that the round ends.</summary>
-    public static void Settle()
-    {
-        foreach (var s in GameObject.FindGameObjectsWithTag("sumo")) s.rigidbody.velocity = s.rigidbody.angularVelocity = Vector3.zero;
-    }
 
     [Fact]
     public void CannonsAimAndSetPowerWithinLimitsAndLaunchGuideCubes()

@@ -1,7 +1,7 @@
 using InControl;
 using UnityEngine;
 using Xunit;
-using static ArenaTests;
+using static Arena;
 
 public class PadTests
 {

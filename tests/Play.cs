@@ -54,3 +54,18 @@ public static class Play
     public static T Find<T>(string name) where T : Component => GameObject.Find(name).GetComponent<T>();
     public static T One<T>() where T : Object => Object.FindObjectsOfType(typeof(T)).Cast<T>().Single();
 }
+
+/// <summary>What the arena's tests look at.</summary>
+public static class Arena
+{
+    public static roundControllerScript Round => Play.Find<roundControllerScript>("roundController");
+    public static Rigidbody Sumo(bool p1) => Object.FindObjectsOfType(typeof(sumoScript)).Cast<sumoScript>().Single(s => s.p1 == p1).rigidbody;
+    public static Collider Col(string name) => GameObject.Find(name).collider;
+    public static string Ko => Round.koText.gameObject.activeSelf ? Round.koText.text : "";
+
+    /// <summary>Both sumos at rest, so that the round ends.</summary>
+    public static void Settle()
+    {
+        foreach (var s in GameObject.FindGameObjectsWithTag("sumo")) s.rigidbody.velocity = s.rigidbody.angularVelocity = Vector3.zero;
+    }
+}

@@ -1,7 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
-using static ArenaTests;
+using static Arena;
 
 public class PodiumTests
 {
