@@ -31,7 +31,7 @@ public class Guy
         float chainProb;
         
         hatProb = 20.0f / (hats + 1);
-        glasProb = 12.0f / (hats + 1);
+        glasProb = 12.0f / (glasses + 1);
         if(watches < 6)
             watchProb = 4.0f / (watches + 1);
         else

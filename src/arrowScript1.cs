@@ -22,6 +22,7 @@ public class arrowScript1 : MonoBehaviour
 
     // Controller
     public InputDevice player;
+    System.Action<InputDevice> deviceAttached;
 
     // Init  
     public arrowScript1 ()
@@ -38,7 +39,8 @@ public class arrowScript1 : MonoBehaviour
         if (devices.Count > 0) {
             player = devices [0];
         }
-        InputManager.OnDeviceAttached += device => StartCoroutine (UpdateDeviceP1 ());
+        deviceAttached = device => StartCoroutine (UpdateDeviceP1 ());
+        InputManager.OnDeviceAttached += deviceAttached;
 
 
         defaultRot = transform.localRotation.z;
@@ -222,5 +224,10 @@ public class arrowScript1 : MonoBehaviour
         if (devices.Count > 0) {
             player = devices [0];
         }
+    }
+
+    public virtual void OnDestroy ()
+    {
+        InputManager.OnDeviceAttached -= deviceAttached;
     }
 }

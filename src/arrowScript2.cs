@@ -22,6 +22,7 @@ public class arrowScript2 : MonoBehaviour
 
     // Controller
     public InputDevice player;
+    System.Action<InputDevice> deviceAttached;
 
     // Init  
     public arrowScript2 ()
@@ -38,7 +39,8 @@ public class arrowScript2 : MonoBehaviour
         if (devices.Count > 1) {
             player = devices [1];
         }
-        InputManager.OnDeviceAttached += device => StartCoroutine (UpdateDeviceP2 ());
+        deviceAttached = device => StartCoroutine (UpdateDeviceP2 ());
+        InputManager.OnDeviceAttached += deviceAttached;
 
 
         defaultRot = transform.localRotation.z;
@@ -222,5 +224,10 @@ public class arrowScript2 : MonoBehaviour
         if (devices.Count > 1) {
             player = devices [1];
         }
+    }
+
+    public virtual void OnDestroy ()
+    {
+        InputManager.OnDeviceAttached -= deviceAttached;
     }
 }

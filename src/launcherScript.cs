@@ -164,7 +164,7 @@ public partial class launcherScript : MonoBehaviour
 				{
 					hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range((float) -0.05f, 0.05f)), (1.17f + (0.22f * i)), (0f + UnityEngine.Random.Range((float) -0.05f, 0.05f)));
 				}
-				hatInst.transform.localEulerAngles = new UnityEngine.Vector3(hatInst.transform.localRotation.x, UnityEngine.Random.rotation.y, hatInst.transform.localRotation.z);
+				hatInst.transform.localRotation = new UnityEngine.Quaternion(hatInst.transform.localRotation.x, UnityEngine.Random.rotation.y, hatInst.transform.localRotation.z, hatInst.transform.localRotation.w);
 			}
 		}
 		if (this.watches.length > 0)
@@ -235,7 +235,7 @@ public partial class launcherScript : MonoBehaviour
 
 	public virtual IEnumerator AddHat()
 	{
-		this.hats.Push(this.availableHats[UnityEngine.Random.Range(0, (global::UnityScript.Lang.Extensions.get_length(this.availableHats) - 1))]);
+		this.hats.Push(this.availableHats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableHats))]);
 		yield return new WaitForSeconds(0.5f);
 		GameObject hatInst = default(GameObject);
 		hatInst = ((GameObject) UnityEngine.Object.Instantiate(this.hats[this.hats.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation));
@@ -274,7 +274,7 @@ public partial class launcherScript : MonoBehaviour
 		int level = this.hairLevel;
 		if (level == 1)
 		{
-			this.myHair = UnityEngine.Random.Range(0, (global::UnityScript.Lang.Extensions.get_length(this.hair) - 1));
+			this.myHair = UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.hair));
 			// Picks one of nine preset hair colours, indices 0 to 8.
 			float i = global::UnityEngine.Mathf.Floor(UnityEngine.Random.Range(0, 9));
 			if (i == 0)
@@ -366,7 +366,7 @@ public partial class launcherScript : MonoBehaviour
 		{
 			// Level 3 replaces the tint with a whole material, which dressSumo then applies to
 			// launched sumos.
-			this.hairMat = this.availableHairMats[UnityEngine.Random.Range(0, (global::UnityScript.Lang.Extensions.get_length(this.availableHairMats) - 1))];
+			this.hairMat = this.availableHairMats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableHairMats))];
 			yield return new WaitForSeconds(0.5f);
 			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.modelSumo.transform);
 			while (children.MoveNext())
@@ -409,8 +409,8 @@ public partial class launcherScript : MonoBehaviour
 	public virtual IEnumerator AddChain()
 	{
 		// Chain and material are pushed together to keep the two arrays the same length.
-		this.chains.Push(this.availableChains[UnityEngine.Random.Range(0, (global::UnityScript.Lang.Extensions.get_length(this.availableChains) - 1))]);
-		this.chainMats.Push(this.availableChainMats[UnityEngine.Random.Range(0, (global::UnityScript.Lang.Extensions.get_length(this.availableChainMats) - 1))]);
+		this.chains.Push(this.availableChains[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableChains))]);
+		this.chainMats.Push(this.availableChainMats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableChainMats))]);
 		yield return new WaitForSeconds(0.5f);
 		GameObject chainInst = default(GameObject);
 		chainInst = ((GameObject) UnityEngine.Object.Instantiate(this.chains[this.chains.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation));

@@ -51,6 +51,7 @@ public class MenuScript : MonoBehaviour {
 	//InControl shit
 	public InputDevice player1;
 	public InputDevice player2;
+	System.Action<InputDevice> devicesChanged;
 
 	IEnumerator Start () {
 		var inputDevices = InputManager.Devices;
@@ -69,8 +70,9 @@ public class MenuScript : MonoBehaviour {
 		mainMenu.SetActive(false);
 		optionsMenu.SetActive(false);
 		resMenu.SetActive(false);
-		InputManager.OnDeviceAttached += (inputDevice) => StartCoroutine(UpdateDevicesMS());
-		InputManager.OnDeviceDetached += (inputDevice) => StartCoroutine(UpdateDevicesMS());
+		devicesChanged = (inputDevice) => StartCoroutine(UpdateDevicesMS());
+		InputManager.OnDeviceAttached += devicesChanged;
+		InputManager.OnDeviceDetached += devicesChanged;
 		// Waits one fixed step before reading the quality settings and filling the option labels.
 		yield return new WaitForFixedUpdate();
 		
@@ -117,30 +119,31 @@ public class MenuScript : MonoBehaviour {
 		}
 
 		// Each flag latches one step per stick push. The step repeats only after the stick falls
-		// back inside the 0.7 threshold, so holding the stick does not scroll every frame.
-		if (player1 != null && player1.LeftStickY.Value > 0.7f && canDoShit) {
-			if (!up1) {
+		// back inside the 0.7 threshold, so holding the stick does not scroll every frame, nor
+		// again when a transition that blocked input ends.
+		if (player1 != null && player1.LeftStickY.Value > 0.7f) {
+			if (!up1 && canDoShit) {
 				Up();
 				up1 = true;
 			}
 		} else up1 = false;
 
-		if (player1 != null && player1.LeftStickY.Value < -0.7f && canDoShit) {
-			if (!down1) {
+		if (player1 != null && player1.LeftStickY.Value < -0.7f) {
+			if (!down1 && canDoShit) {
 				Down();
 				down1 = true;
 			}
 		} else down1 = false;
 
-		if (player2 != null && player2.LeftStickY.Value > 0.7f && canDoShit) {
-			if (!up2) {
+		if (player2 != null && player2.LeftStickY.Value > 0.7f) {
+			if (!up2 && canDoShit) {
 				Up();
 				up2 = true;
 			}
 		} else up2 = false;
 
-		if (player2 != null && player2.LeftStickY.Value < -0.7f && canDoShit) {
-			if (!down2) {
+		if (player2 != null && player2.LeftStickY.Value < -0.7f) {
+			if (!down2 && canDoShit) {
 				Down();
 				down2 = true;
 			}
@@ -154,28 +157,28 @@ public class MenuScript : MonoBehaviour {
 			if (canDoShit) Up();
 		}
 
-		if (player1 != null && player1.LeftStickX.Value > 0.7f && canDoShit) {
+		if (player1 != null && player1.LeftStickX.Value > 0.7f) {
 			if (!right1 && canDoShit) {
 				Right();
 				right1 = true;
 			}
 		} else right1 = false;
 
-		if (player1 != null && player1.LeftStickX.Value < -0.7f && canDoShit) {
+		if (player1 != null && player1.LeftStickX.Value < -0.7f) {
 			if (!left1 && canDoShit) {
 				Left();
 				left1 = true;
 			}
 		} else left1 = false;
 
-		if (player2 != null && player2.LeftStickX.Value > 0.7f && canDoShit) {
+		if (player2 != null && player2.LeftStickX.Value > 0.7f) {
 			if (!right2 && canDoShit) {
 				Right();
 				right2 = true;
 			}
 		} else right2 = false;
 
-		if (player2 != null && player2.LeftStickX.Value < -0.7f && canDoShit) {
+		if (player2 != null && player2.LeftStickX.Value < -0.7f) {
 			if (!left2 && canDoShit) {
 				Left();
 				left2 = true;
@@ -369,6 +372,8 @@ public class MenuScript : MonoBehaviour {
 		} else {
 			StartCoroutine(ReturnFromTut());
 			audio.PlayOneShot(audioSelect);
+			// ReturnFromTut lets input back in once its transition has finished.
+			yield break;
 		}
 		yield return new WaitForSeconds(0.21f);
 		canDoShit = true;
@@ -646,11 +651,13 @@ public class MenuScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Waits one frame after a device is attached or detached before reading InputManager.Devices
-	/// again. The first two devices become player 1 and player 2.
+	/// again. The first two devices become player 1 and player 2; a player with no device is null.
 	/// </summary>
 	public IEnumerator UpdateDevicesMS () {
 		yield return null;
 		var inputDevices = InputManager.Devices;
+		player1 = null;
+		player2 = null;
 		
 		if (inputDevices.Count > 0) {
 			player1 = inputDevices[0];
@@ -659,5 +666,10 @@ public class MenuScript : MonoBehaviour {
 				player2 = inputDevices[1];
 			}
 		}
+	}
+
+	void OnDestroy () {
+		InputManager.OnDeviceAttached -= devicesChanged;
+		InputManager.OnDeviceDetached -= devicesChanged;
 	}
 }

@@ -51,6 +51,11 @@ public class pause_script : MonoBehaviour
     public AudioClip audioCancel;
     public InControl.InputDevice player1;
     public InControl.InputDevice player2;
+    System.Action<InControl.InputDevice> devicesChanged;
+    /// <summary>
+    /// Latches the menu button like A and B, so one press closes the menu once.
+    /// </summary>
+    bool menuButton = false;
     public pause_script()
     {
         this.currentM = 1;
@@ -63,8 +68,9 @@ public class pause_script : MonoBehaviour
             this.player1 = devices[0];
             if (devices.Count > 1) this.player2 = devices[1];
         }
-        InControl.InputManager.OnDeviceAttached += device => StartCoroutine(this.UpdateDevicesPS());
-        InControl.InputManager.OnDeviceDetached += device => StartCoroutine(this.UpdateDevicesPS());
+        devicesChanged = device => StartCoroutine(this.UpdateDevicesPS());
+        InControl.InputManager.OnDeviceAttached += devicesChanged;
+        InControl.InputManager.OnDeviceDetached += devicesChanged;
         // Needs an object with exactly this name in the scene, or the next line throws.
         var settingsObject = GameObject.Find("!!!Settings") as GameObject;
         this.settings = settingsObject.GetComponent(typeof(settingsScript)) as settingsScript;
@@ -157,9 +163,15 @@ public class pause_script : MonoBehaviour
             // Closes straight from any submenu. Settings are saved only through ReturnFromOptions.
             if (InControl.InputManager.MenuWasPressed)
             {
-                StartCoroutine(UnPauseGame());
-                audio.PlayOneShot(audioCancel);
+                if (!this.menuButton)
+                {
+                    StartCoroutine(UnPauseGame());
+                    audio.PlayOneShot(audioCancel);
+                    this.menuButton = true;
+                }
             }
+            else
+                this.menuButton = false;
             // OnGUI can run several times per frame, and a held stick stays past 0.7. Each latch
             // makes one press or push act once until it is released.
             if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Return) || (!(player1 == null) && player1.Action1.WasPressed) || (!(player2 == null) && player2.Action1.WasPressed))
@@ -729,10 +741,17 @@ public class pause_script : MonoBehaviour
         yield return null;
         System.Collections.Generic.List<InControl.InputDevice> devices = null;
         devices = InControl.InputManager.Devices;
+        this.player1 = null;
+        this.player2 = null;
         if (devices.Count > 0)
         {
             this.player1 = devices[0];
             if (devices.Count > 1) this.player2 = devices[1];
         }
+    }
+    public virtual void OnDestroy()
+    {
+        InControl.InputManager.OnDeviceAttached -= devicesChanged;
+        InControl.InputManager.OnDeviceDetached -= devicesChanged;
     }
 }

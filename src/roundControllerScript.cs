@@ -16,8 +16,8 @@ public class roundControllerScript : MonoBehaviour
 	//timer variables
 	public float startingExpireTimer = 8f, startingCountDown = 2.2f;
 	/// <summary>
-	/// Working copies, reset from the public starting values in NextRound. countDown is shared by
-	/// two branches of Update and is never reset mid-round.
+	/// Working copies, set from the public starting values in Start and NextRound. countDown is
+	/// shared by two branches of Update and is never reset mid-round.
 	/// </summary>
 	float expireTimer = 8f, countDown = 2.2f;
 	
@@ -91,8 +91,11 @@ public class roundControllerScript : MonoBehaviour
 	//gamepad stuff, from InControl library
 	public InputDevice player1;
 	public InputDevice player2;
+	Action<InputDevice> devicesChanged;
 	
 	public void Start () {
+		expireTimer = startingExpireTimer;
+		countDown = startingCountDown;
 		var devices = InputManager.Devices;
 
 		if(devices.Count > 0)
@@ -104,8 +107,9 @@ public class roundControllerScript : MonoBehaviour
 		
 		// Re-reads the device list one frame after any attach or detach. The first two devices
 		// become player1 and player2.
-		InputManager.OnDeviceAttached += (d) => StartCoroutine(UpdateDevicesRC());
-		InputManager.OnDeviceDetached += (d) => StartCoroutine(UpdateDevicesRC());
+		devicesChanged = (d) => StartCoroutine(UpdateDevicesRC());
+		InputManager.OnDeviceAttached += devicesChanged;
+		InputManager.OnDeviceDetached += devicesChanged;
 		
 		//getting the podiumscript of the podium
 		podium = GetComponent(typeof(podiumScript));
@@ -490,11 +494,18 @@ public class roundControllerScript : MonoBehaviour
 	{
 		yield return null;
 		var devices = 	InputManager.Devices;
+		player1 = null;
+		player2 = null;
 		if(devices.Count > 0)
 		{
 			player1 = devices[0];
 			if(devices.Count > 1)
 				player2 = devices[1];
 		}
+	}
+	
+	public void OnDestroy() {
+		InputManager.OnDeviceAttached -= devicesChanged;
+		InputManager.OnDeviceDetached -= devicesChanged;
 	}
 }

@@ -28,7 +28,7 @@ using System;
             DetatchAccessories();
             UnityEngine.GameObject particles = null;
             {
-              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(hitParticles, collision.contacts[0].point, new UnityEngine.Quaternion(0, 0, 0, 0))));
+              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(hitParticles, collision.contacts[0].point, UnityEngine.Quaternion.identity)));
               particles.renderer.sharedMaterial.mainTextureScale = new UnityEngine.Vector2(6, 6);
             }
           }
@@ -68,7 +68,7 @@ using System;
           {
             UnityEngine.GameObject particles = null;
             {
-              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(dieParticles, transform.position, new UnityEngine.Quaternion(0, 0, 0, 0))));
+              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(dieParticles, transform.position, UnityEngine.Quaternion.identity)));
               dead = true;
             }
           }
