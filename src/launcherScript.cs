@@ -2,52 +2,44 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
-public partial class launcherScript : MonoBehaviour
+public class launcherScript : MonoBehaviour
 {
 	public virtual void Start()
 	{
 		// Starting tan, 0 to 0.05, so untanned sumos differ slightly from run to run.
-		skinColor = UnityEngine.Random.Range((float) 0f, 0.05f);
-		return;
+		skinColor = UnityEngine.Random.Range(0f, 0.05f);
 	}
 
 	public virtual void LaunchGuide(float power)
 	{
-		Rigidbody guideInst = default(Rigidbody);
-		guideInst = ((Rigidbody) UnityEngine.Object.Instantiate(this.guide, this.transform.position, this.transform.rotation));
+		Rigidbody guideInst = (Rigidbody) Instantiate(this.guide, this.transform.position, this.transform.rotation);
 		// Keeps the guide from hitting the launcher it spawns inside.
-		global::UnityEngine.Physics.IgnoreCollision(guideInst.collider, this.collider);
-		guideInst.velocity = this.transform.TransformDirection((global::UnityEngine.Vector3.up * power));
-		return;
+		Physics.IgnoreCollision(guideInst.collider, this.collider);
+		guideInst.velocity = this.transform.TransformDirection(Vector3.up * power);
 	}
 
 	public virtual void LaunchSumo(float power)
 	{
-		Rigidbody sumoBody = default(Rigidbody);
-		sumoBody = ((Rigidbody) UnityEngine.Object.Instantiate(this.sumo, this.transform.position, this.transform.rotation));
+		Rigidbody sumoBody = (Rigidbody) Instantiate(this.sumo, this.transform.position, this.transform.rotation);
 		// Runs as a coroutine so it can span frames through its WaitForSeconds steps.
 		StartCoroutine(IgnoreCollisionWithSumo(sumoBody));
 		dressSumo(sumoBody.gameObject);
-		sumoBody.velocity = this.transform.TransformDirection((global::UnityEngine.Vector3.up * power));
+		sumoBody.velocity = this.transform.TransformDirection(Vector3.up * power);
 		// A flipped cannon turns the sumo to face the other way and marks it as player one.
 		// SendMessage reports an error if no component handles MakeP1.
 		if (this.flipped)
 		{
-			sumoBody.transform.Rotate((global::UnityEngine.Vector3.up * 180f));
+			sumoBody.transform.Rotate(Vector3.up * 180f);
 			sumoBody.SendMessage("MakeP1");
 		}
-		GameObject cannonInst = default(GameObject);
-		cannonInst = ((GameObject) UnityEngine.Object.Instantiate(this.cannonPart, this.transform.position, this.transform.rotation));
-		return;
+		Instantiate(this.cannonPart, this.transform.position, this.transform.rotation);
 	}
 
 	[System.Serializable]
-	internal sealed partial class IgnoreCollisionWithSumoGenerator : GenericGenerator<WaitForSeconds>
+	internal sealed class IgnoreCollisionWithSumoGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal Rigidbody sumoBody;
 
@@ -65,7 +57,7 @@ public partial class launcherScript : MonoBehaviour
 		}
 
 		[System.Serializable]
-		internal sealed partial class IgnoreCollisionWithSumoEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class IgnoreCollisionWithSumoEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal Rigidbody sumoBody;
 
@@ -84,10 +76,10 @@ public partial class launcherScript : MonoBehaviour
 					case 0:
 						// The new sumo spawns inside this launcher's collider, so the two ignore
 						// each other until it has left.
-						global::UnityEngine.Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider);
+						Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider);
 						return this.Yield(2, new WaitForSeconds(0.5f));
 					case 2:
-						global::UnityEngine.Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider, false);
+						Physics.IgnoreCollision(this.sumoBody.collider, this.self.collider, false);
 						this._state = 1;
 						break;
 				}
@@ -110,8 +102,7 @@ public partial class launcherScript : MonoBehaviour
 		// hairLevel 0 means no hair; myHair and hairColor are only set once level 1 is reached.
 		if (this.hairLevel > 0)
 		{
-			GameObject hairInst = default(GameObject);
-			hairInst = ((GameObject) UnityEngine.Object.Instantiate(this.hair[this.myHair], sumoInst.transform.position, sumoInst.transform.rotation));
+			GameObject hairInst = (GameObject) Instantiate(this.hair[this.myHair], sumoInst.transform.position, sumoInst.transform.rotation);
 			hairInst.transform.parent = sumoInst.transform;
 			switch (this.hairLevel)
 			{
@@ -134,8 +125,7 @@ public partial class launcherScript : MonoBehaviour
 		{
 			for (int i = 0; i < this.glasses.length; i++)
 			{
-				GameObject glassesInst = default(GameObject);
-				glassesInst = ((GameObject) UnityEngine.Object.Instantiate(this.glassesObj, sumoInst.transform.position, sumoInst.transform.rotation));
+				GameObject glassesInst = (GameObject) Instantiate(this.glassesObj, sumoInst.transform.position, sumoInst.transform.rotation);
 				glassesInst.transform.parent = sumoInst.transform;
 				// Each extra pair of glasses shifts 0.1 left and 0.03 up; the third pair (i = 2)
 				// sits at (-0.2, 0.06, 0).
@@ -147,22 +137,17 @@ public partial class launcherScript : MonoBehaviour
 		{
 			for (int i = 0; i < this.hats.length; i++)
 			{
-				GameObject hatInst = default(GameObject);
-				object hatObj = this.hats[i];
-				if (!(hatObj is UnityEngine.Object)) hatObj = Boo.Lang.Runtime.RuntimeServices.Coerce(hatObj, typeof(UnityEngine.Object));
-				object hatClone = UnityEngine.Object.Instantiate(((UnityEngine.Object) hatObj), sumoInst.transform.position, sumoInst.transform.rotation);
-				if (!(hatClone is UnityEngine.GameObject)) hatClone = Boo.Lang.Runtime.RuntimeServices.Coerce(hatClone, typeof(UnityEngine.GameObject));
-				hatInst = ((GameObject) hatClone);
+				GameObject hatInst = (GameObject) Instantiate((UnityEngine.Object) this.hats[i], sumoInst.transform.position, sumoInst.transform.rotation);
 				hatInst.transform.parent = sumoInst.transform;
 				if (this.hairLevel > 0)
 				{
 					// With hair, hats start higher (1.36 against 1.17) and stack 0.22 apart. The
 					// second hat with hair sits at y 1.58. x and z jitter by up to 0.05.
-					hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range((float) -0.05f, 0.05f)), (1.36f + (0.22f * i)), (0f + UnityEngine.Random.Range((float) -0.05f, 0.05f)));
+					hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range(-0.05f, 0.05f)), (1.36f + (0.22f * i)), (0f + UnityEngine.Random.Range(-0.05f, 0.05f)));
 				}
 				else
 				{
-					hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range((float) -0.05f, 0.05f)), (1.17f + (0.22f * i)), (0f + UnityEngine.Random.Range((float) -0.05f, 0.05f)));
+					hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range(-0.05f, 0.05f)), (1.17f + (0.22f * i)), (0f + UnityEngine.Random.Range(-0.05f, 0.05f)));
 				}
 				hatInst.transform.localRotation = new UnityEngine.Quaternion(hatInst.transform.localRotation.x, UnityEngine.Random.rotation.y, hatInst.transform.localRotation.z, hatInst.transform.localRotation.w);
 			}
@@ -171,11 +156,10 @@ public partial class launcherScript : MonoBehaviour
 		{
 			for (int i = 0; i < this.watches.length; i++)
 			{
-				GameObject watchInst = default(GameObject);
 				// Each watch slot i owns two prefabs, at 2*i and 2*i+1. The stored 0 or 1 picks
 				// which one. So availableWatches needs two entries per watch; for example, a third
 				// watch storing 1 uses index 5.
-				watchInst = ((GameObject) UnityEngine.Object.Instantiate(this.availableWatches[RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", (2 * i), this.watches[i]))], sumoInst.transform.position, sumoInst.transform.rotation));
+				GameObject watchInst = (GameObject) Instantiate(this.availableWatches[(int) (2 * i + (float) this.watches[i])], sumoInst.transform.position, sumoInst.transform.rotation);
 				watchInst.transform.parent = sumoInst.transform;
 			}
 		}
@@ -183,19 +167,11 @@ public partial class launcherScript : MonoBehaviour
 		{
 			for (int i = 0; i < this.chains.length; i++)
 			{
-				GameObject chainInst = default(GameObject);
-				object chainObj = this.chains[i];
-				if (!(chainObj is UnityEngine.Object)) chainObj = Boo.Lang.Runtime.RuntimeServices.Coerce(chainObj, typeof(UnityEngine.Object));
-				object chainClone = UnityEngine.Object.Instantiate(((UnityEngine.Object) chainObj), sumoInst.transform.position, sumoInst.transform.rotation);
-				if (!(chainClone is UnityEngine.GameObject)) chainClone = Boo.Lang.Runtime.RuntimeServices.Coerce(chainClone, typeof(UnityEngine.GameObject));
-				chainInst = ((GameObject) chainClone);
+				GameObject chainInst = (GameObject) Instantiate((UnityEngine.Object) this.chains[i], sumoInst.transform.position, sumoInst.transform.rotation);
 				chainInst.transform.parent = sumoInst.transform;
-				UnityEngine.Renderer chainRenderer = chainInst.renderer;
 				// chainMats runs parallel to chains. AddChain pushes one of each, so index i pairs
 				// a chain with its material.
-				object chainMat = this.chainMats[i];
-				if (!(chainMat is UnityEngine.Material)) chainMat = Boo.Lang.Runtime.RuntimeServices.Coerce(chainMat, typeof(UnityEngine.Material));
-				chainRenderer.material = ((UnityEngine.Material) chainMat);
+				chainInst.renderer.material = (Material) this.chainMats[i];
 				// Only the first three chains get a set position. Any later ones stay at the
 				// sumo's origin.
 				switch (i)
@@ -215,7 +191,6 @@ public partial class launcherScript : MonoBehaviour
 		// Tan tint: red stays 1, green drops by skinColor and blue by twice that. For example,
 		// skinColor 0.25 gives (1, 0.75, 0.5).
 		sumoInst.renderer.material.color = new UnityEngine.Color(1f, (1f - this.skinColor), (1f - this.skinColor * 2));
-		return;
 	}
 
 	public virtual IEnumerator AddGlasses()
@@ -224,8 +199,7 @@ public partial class launcherScript : MonoBehaviour
 		// wears the item while the preview still lags.
 		this.glasses.Push(new UnityEngine.Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value));
 		yield return new WaitForSeconds(0.5f);
-		GameObject glassesInst = default(GameObject);
-		glassesInst = ((GameObject) UnityEngine.Object.Instantiate(this.glassesObj, this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+		GameObject glassesInst = (GameObject) Instantiate(this.glassesObj, this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 		glassesInst.transform.parent = this.modelSumo.transform;
 		// Uses the newest index, length - 1, so the offset matches what dressSumo gives the same
 		// pair.
@@ -235,20 +209,19 @@ public partial class launcherScript : MonoBehaviour
 
 	public virtual IEnumerator AddHat()
 	{
-		this.hats.Push(this.availableHats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableHats))]);
+		this.hats.Push(this.availableHats[UnityEngine.Random.Range(0, this.availableHats.Length)]);
 		yield return new WaitForSeconds(0.5f);
-		GameObject hatInst = default(GameObject);
-		hatInst = ((GameObject) UnityEngine.Object.Instantiate(this.hats[this.hats.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+		GameObject hatInst = (GameObject) Instantiate(this.hats[this.hats.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 		hatInst.transform.parent = this.modelSumo.transform;
 		if (this.hairLevel > 0)
 		{
 			// Must use the same heights as dressSumo, because a later rebuild of the preview
 			// places hats by those rules.
-			hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range((float) -0.05f, 0.05f)), (1.36f + (0.22f * (this.hats.length - 1))), (0f + UnityEngine.Random.Range((float) -0.05f, 0.05f)));
+			hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range(-0.05f, 0.05f)), (1.36f + (0.22f * (this.hats.length - 1))), (0f + UnityEngine.Random.Range(-0.05f, 0.05f)));
 		}
 		else
 		{
-			hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range((float) -0.05f, 0.05f)), (1.17f + (0.22f * (this.hats.length - 1))), (0f + UnityEngine.Random.Range((float) -0.05f, 0.05f)));
+			hatInst.transform.localPosition = new UnityEngine.Vector3((0.0282f + UnityEngine.Random.Range(-0.05f, 0.05f)), (1.17f + (0.22f * (this.hats.length - 1))), (0f + UnityEngine.Random.Range(-0.05f, 0.05f)));
 		}
 		hatInst.transform.localRotation = new UnityEngine.Quaternion(hatInst.transform.localRotation.x, UnityEngine.Random.rotation.y, hatInst.transform.localRotation.z, hatInst.transform.localRotation.w);
 	}
@@ -259,10 +232,9 @@ public partial class launcherScript : MonoBehaviour
 		// prefabs.
 		watches.Push(UnityEngine.Mathf.Round(UnityEngine.Random.value));
 		yield return new WaitForSeconds(0.5f);
-		GameObject watchInst = default(GameObject);
 		// Same index rule as in dressSumo, 2*slot + stored 0/1, here for the newest slot. Both
 		// places must agree or the preview and the launched sumo wear different watches.
-		watchInst = ((GameObject) UnityEngine.Object.Instantiate(this.availableWatches[RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", (2 * (this.watches.length - 1)), this.watches[this.watches.length - 1]))], this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+		GameObject watchInst = (GameObject) Instantiate(this.availableWatches[(int) (2 * (this.watches.length - 1) + (float) this.watches[this.watches.length - 1])], this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 		watchInst.transform.parent = this.modelSumo.transform;
 	}
 
@@ -274,16 +246,16 @@ public partial class launcherScript : MonoBehaviour
 		int level = this.hairLevel;
 		if (level == 1)
 		{
-			this.myHair = UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.hair));
+			this.myHair = UnityEngine.Random.Range(0, this.hair.Length);
 			// Picks one of nine preset hair colours, indices 0 to 8.
-			float i = global::UnityEngine.Mathf.Floor(UnityEngine.Random.Range(0, 9));
+			float i = Mathf.Floor(UnityEngine.Random.Range(0, 9));
 			if (i == 0)
 			{
 				this.hairColor = new UnityEngine.Color(0.254f, 0.129f, 0.082f);
 			}
 			else if (i == 1)
 			{
-				this.hairColor = new UnityEngine.Color(0.5f, 0.5f, 0.5f);
+				this.hairColor = UnityEngine.Color.grey;
 			}
 			else if (i == 2)
 			{
@@ -322,19 +294,15 @@ public partial class launcherScript : MonoBehaviour
 			// preview child and re-dressing moves them to the hair heights.
 			if (this.hats.length > 0)
 			{
-				IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.modelSumo.transform);
-				while (children.MoveNext())
+				foreach (Transform kid in this.modelSumo.transform)
 				{
-					Transform kid = (children.Current as UnityEngine.Transform);
 					UnityEngine.Object.Destroy(kid.gameObject);
-					global::UnityScript.Lang.UnityRuntimeServices.Update(children, kid);
 				}
 				this.dressSumo(this.modelSumo);
 			}
 			else
 			{
-				GameObject hairInstC = default(GameObject);
-				hairInstC = ((GameObject) UnityEngine.Object.Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+				GameObject hairInstC = (GameObject) Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 				hairInstC.transform.parent = this.modelSumo.transform;
 				hairInstC.renderer.material.color = this.hairColor;
 			}
@@ -345,20 +313,16 @@ public partial class launcherScript : MonoBehaviour
 			// shape.
 			this.hairColor = new UnityEngine.Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value);
 			yield return new WaitForSeconds(0.5f);
-			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.modelSumo.transform);
-			while (children.MoveNext())
+			foreach (Transform kid in this.modelSumo.transform)
 			{
-				Transform kid = (children.Current as UnityEngine.Transform);
 				// Only children tagged hair_tag are replaced, so hair prefabs must carry that tag.
 				// Otherwise the old hair stays beside the new one.
 				if (kid.gameObject.tag == "hair_tag")
 				{
 					UnityEngine.Object.Destroy(kid.gameObject);
-					global::UnityScript.Lang.UnityRuntimeServices.Update(children, kid);
 				}
 			}
-			GameObject hairInstM = default(GameObject);
-			hairInstM = ((GameObject) UnityEngine.Object.Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+			GameObject hairInstM = (GameObject) Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 			hairInstM.transform.parent = this.modelSumo.transform;
 			hairInstM.renderer.material.color = this.hairColor;
 		}
@@ -366,38 +330,30 @@ public partial class launcherScript : MonoBehaviour
 		{
 			// Level 3 replaces the tint with a whole material, which dressSumo then applies to
 			// launched sumos.
-			this.hairMat = this.availableHairMats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableHairMats))];
+			this.hairMat = this.availableHairMats[UnityEngine.Random.Range(0, this.availableHairMats.Length)];
 			yield return new WaitForSeconds(0.5f);
-			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.modelSumo.transform);
-			while (children.MoveNext())
+			foreach (Transform kid in this.modelSumo.transform)
 			{
-				Transform kid = (children.Current as UnityEngine.Transform);
 				if (kid.gameObject.tag == "hair_tag")
 				{
 					UnityEngine.Object.Destroy(kid.gameObject);
-					global::UnityScript.Lang.UnityRuntimeServices.Update(children, kid);
 				}
 			}
-			GameObject hairInstMA = default(GameObject);
-			hairInstMA = ((GameObject) UnityEngine.Object.Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+			GameObject hairInstMA = (GameObject) Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 			hairInstMA.transform.parent = this.modelSumo.transform;
 			hairInstMA.renderer.material = this.hairMat;
 		}
 		else if (level == 4)
 		{
 			yield return new WaitForSeconds(0.5f);
-			IEnumerator children = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.modelSumo.transform);
-			while (children.MoveNext())
+			foreach (Transform kid in this.modelSumo.transform)
 			{
-				Transform kid = (children.Current as UnityEngine.Transform);
 				if (kid.gameObject.tag == "hair_tag")
 				{
 					UnityEngine.Object.Destroy(kid.gameObject);
-					global::UnityScript.Lang.UnityRuntimeServices.Update(children, kid);
 				}
 			}
-			GameObject hairInstR = default(GameObject);
-			hairInstR = ((GameObject) UnityEngine.Object.Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+			GameObject hairInstR = (GameObject) Instantiate(this.hair[this.myHair], this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 			hairInstR.transform.parent = this.modelSumo.transform;
 			hairInstR.renderer.material = this.hairMat;
 			// Level 4 keeps the level 3 material and adds the prefab's animation, matching case 4
@@ -409,11 +365,10 @@ public partial class launcherScript : MonoBehaviour
 	public virtual IEnumerator AddChain()
 	{
 		// Chain and material are pushed together to keep the two arrays the same length.
-		this.chains.Push(this.availableChains[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableChains))]);
-		this.chainMats.Push(this.availableChainMats[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.availableChainMats))]);
+		this.chains.Push(this.availableChains[UnityEngine.Random.Range(0, this.availableChains.Length)]);
+		this.chainMats.Push(this.availableChainMats[UnityEngine.Random.Range(0, this.availableChainMats.Length)]);
 		yield return new WaitForSeconds(0.5f);
-		GameObject chainInst = default(GameObject);
-		chainInst = ((GameObject) UnityEngine.Object.Instantiate(this.chains[this.chains.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation));
+		GameObject chainInst = (GameObject) Instantiate(this.chains[this.chains.length - 1] as UnityEngine.Object, this.modelSumo.transform.position, this.modelSumo.transform.rotation);
 		chainInst.transform.parent = this.modelSumo.transform;
 		chainInst.renderer.material = (this.chainMats[this.chainMats.length - 1] as UnityEngine.Material);
 		int index = (this.chains.length - 1);
@@ -438,12 +393,10 @@ public partial class launcherScript : MonoBehaviour
 		yield return new WaitForSeconds(0.5f);
 		// Same tint formula as dressSumo, so the preview matches launched sumos.
 		this.modelSumo.renderer.material.color = new UnityEngine.Color(1f, (1f - this.skinColor), (1f - this.skinColor * 2));
-		yield break;
 	}
 
 	public virtual void Main()
 	{
-		return;
 	}
 
 	public launcherScript()

@@ -110,6 +110,7 @@ namespace UnityEngine
         public static Color clear => new Color(0, 0, 0, 0);
         public static Color black => new Color(0, 0, 0);
         public static Color white => new Color(1, 1, 1);
+        public static Color grey => new Color(0.5f, 0.5f, 0.5f);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
         public static Color Lerp(Color a, Color b, float t)
         {
