@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 [RequireComponent(typeof(AudioSource))]
@@ -9,7 +8,6 @@ public class oneShotScript : MonoBehaviour
 	public virtual void OnEnable()
 	{
 		PlaySound();
-		return;
 	}
 
 	public virtual void PlaySound()
@@ -17,17 +15,15 @@ public class oneShotScript : MonoBehaviour
 		if (this.randomizePitch)
 		{
 			// Pitch is set on the shared AudioSource and stays until the next call.
-			this.audio.pitch = UnityEngine.Random.Range((float) 0.7f, 1.3f);
+			this.audio.pitch = UnityEngine.Random.Range(0.7f, 1.3f);
 		}
 		// The int Range upper bound is exclusive, so any clip can play. An empty sounds array
 		// throws here.
-		this.audio.PlayOneShot(this.sounds[UnityEngine.Random.Range(0, global::UnityScript.Lang.Extensions.get_length(this.sounds))]);
-		return;
+		this.audio.PlayOneShot(this.sounds[UnityEngine.Random.Range(0, this.sounds.Length)]);
 	}
 
 	public virtual void Main()
 	{
-		return;
 	}
 
 	public oneShotScript()

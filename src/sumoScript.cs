@@ -20,24 +20,21 @@ using System;
         // The controller is notified of every collision, sumo contacts included, before any tag is
         // checked.
         rndcontroller.SendMessage("HitSomething");
-        if ((collision.gameObject.tag == "sumo"))
+        if (collision.gameObject.tag == "sumo")
         {
           // Squared speed avoids a square root: above 4 means faster than 2 units per second.
-          if ((((rigidbody.velocity.sqrMagnitude > 4))))
+          if (rigidbody.velocity.sqrMagnitude > 4)
           {
             DetatchAccessories();
-            UnityEngine.GameObject particles = null;
-            {
-              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(hitParticles, collision.contacts[0].point, UnityEngine.Quaternion.identity)));
-              particles.renderer.sharedMaterial.mainTextureScale = new UnityEngine.Vector2(6, 6);
-            }
+            UnityEngine.GameObject particles = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(hitParticles, collision.contacts[0].point, UnityEngine.Quaternion.identity);
+            particles.renderer.sharedMaterial.mainTextureScale = new UnityEngine.Vector2(6, 6);
           }
 
           if (dead)
             rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
         }
         else
-          if ((collision.gameObject.tag == "sun"))
+          if (collision.gameObject.tag == "sun")
           {
             rndcontroller.SendMessage("BottomHit", p1);
             dead = true;
@@ -45,10 +42,10 @@ using System;
             PlayHitSound();
           }
           else
-            if ((collision.gameObject.tag == "bottom"))
+            if (collision.gameObject.tag == "bottom")
               rndcontroller.SendMessage("BottomHit", p1);
             else
-              if (((((rigidbody.velocity.sqrMagnitude + rigidbody.angularVelocity.sqrMagnitude) > 4))))
+              if (rigidbody.velocity.sqrMagnitude + rigidbody.angularVelocity.sqrMagnitude > 4)
               {
                 DetatchAccessories();
                 PlayHitSound();
@@ -58,7 +55,7 @@ using System;
 
       public virtual void OnTriggerEnter(UnityEngine.Collider other)
       {
-        if ((((other as UnityEngine.Component).gameObject.tag == "spikes")))
+        if (other.gameObject.tag == "spikes")
         {
           rndcontroller.SendMessage("BottomHit", p1);
           rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezePositionX | UnityEngine.RigidbodyConstraints.FreezePositionZ | UnityEngine.RigidbodyConstraints.FreezeRotation;
@@ -66,28 +63,25 @@ using System;
           // once.
           if (!dead)
           {
-            UnityEngine.GameObject particles = null;
-            {
-              particles = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(dieParticles, transform.position, UnityEngine.Quaternion.identity)));
-              dead = true;
-            }
+            UnityEngine.Object.Instantiate(dieParticles, transform.position, UnityEngine.Quaternion.identity);
+            dead = true;
           }
 
         }
         else
-          if ((((other as UnityEngine.Component).gameObject.tag == "bottom")))
+          if (other.gameObject.tag == "bottom")
           {
             rndcontroller.SendMessage("BottomHit", p1);
             rigidbody.constraints = UnityEngine.RigidbodyConstraints.FreezeAll;
           }
           else
-            if ((((other as UnityEngine.Component).gameObject.tag == "side")))
+            if (other.gameObject.tag == "side")
             {
               dead = true;
               rndcontroller.SendMessage("BottomHit", p1);
             }
             else
-              if ((((other as UnityEngine.Component).gameObject.tag == "top")))
+              if (other.gameObject.tag == "top")
               {
                 rigidbody.position = new UnityEngine.Vector3(0, 55, 534.4734f);
                 rigidbody.velocity = new UnityEngine.Vector3(0, -5, 0);
@@ -102,22 +96,22 @@ using System;
       {
         // Parenting to the platform makes the wrestler move with it. Leaving the platform clears
         // the parent.
-        if ((hit.gameObject.tag == "platform"))
+        if (hit.gameObject.tag == "platform")
           transform.parent = hit.transform;
       }
 
       public virtual void OnCollisionExit(UnityEngine.Collision hit)
       {
-        if ((hit.gameObject.tag == "platform"))
+        if (hit.gameObject.tag == "platform")
           transform.parent = null;
       }
 
       public virtual void DetatchAccessories()
       {
         UnityEngine.Component[] children = GetComponentsInChildren(typeof(accessoryScript));
-        foreach (UnityEngine.Component child in children)
+        foreach (accessoryScript child in children)
         {
-          UnityScript.Lang.UnityRuntimeServices.Invoke(child, "BreakOff", new object[0], typeof(UnityEngine.MonoBehaviour));
+          child.BreakOff();
         }
 
       }
