@@ -35,14 +35,13 @@ public class platformScript : MonoBehaviour		//derive from base class
 	
 	
 	public void NewRound() {	//begin module
-		int i = 0, y = 0;
 		// Writing only the z component of a quaternion does not zero its rotation; the other
 		// components are left as they were.
 		Quaternion rot = transform.rotation;
-		rot.z = i;
+		rot.z = 0;
 		transform.rotation = rot;
 		Quaternion temp = pole.rotation;
-		temp.z = y;
+		temp.z = 0;
 		pole.rotation = temp;
 		
 		isBending = 0;
@@ -65,8 +64,7 @@ public class platformScript : MonoBehaviour		//derive from base class
 		}
 		else {					//not moving, normal
 			isMoving = false;
-			float n = startY;
-			Vector3 v = transform.position; v.y = n; transform.position = v;
+			Vector3 v = transform.position; v.y = startY; transform.position = v;
 		}
 		
 		
@@ -75,26 +73,15 @@ public class platformScript : MonoBehaviour		//derive from base class
 			Vector3 v = transform.position; v.x = r; transform.position = v;
 		}
 		else {									//centralised
-			int x = 0;
-			Vector3 v = transform.position; v.x = x; transform.position = v;
+			Vector3 v = transform.position; v.x = 0; transform.position = v;
 		}
 		
 		if (Random.value < 0.3f) {				//should we be larger or smaller
 			float s1 = Random.Range(startScale, startScale * 1.5f);
-			float sx = s1;
-			Vector3 v = transform.localScale; v.x = sx; transform.localScale = v;
-			float sy = s1;
-			Vector3 v2 = transform.localScale; v2.y = sy; transform.localScale = v2;
-			float sz = s1;
-			Vector3 v3 = transform.localScale; v3.z = sz; transform.localScale = v3;
+			transform.localScale = new Vector3(s1, s1, s1);
 		}
 		else {
-			float sx = startScale;
-			Vector3 v = transform.localScale; v.x = sx; transform.localScale = v;
-			float sy = startScale;
-			Vector3 v2 = transform.localScale; v2.y = sy; transform.localScale = v2;
-			float sz = startScale;
-			Vector3 v3 = transform.localScale; v3.z = sz; transform.localScale = v3;
+			transform.localScale = new Vector3(startScale, startScale, startScale);
 		}
 
 		// Break, bend and slide are exclusive: about 4% break, 4% bend, 4% slide, the rest do none
@@ -109,8 +96,7 @@ public class platformScript : MonoBehaviour		//derive from base class
 			willBreak = false;
 			slideX = 0;
 			
-			int bendamt = 0;
-			bendamt = Random.Range(10, 45);
+			int bendamt = Random.Range(10, 45);
 			bendAmt.eulerAngles = new Vector3(0, 0, bendamt);
 			rbendAmt.eulerAngles = new Vector3(0, 0, -bendamt);
 		}
@@ -147,20 +133,17 @@ public class platformScript : MonoBehaviour		//derive from base class
 	public void Break() {				//instantiate the broken
 		audio.PlayOneShot(audioBreak);
 		isMoving = false;
-		GameObject broke = null;		
-		broke = (GameObject)Instantiate(broken, transform.position, transform.rotation);		//transform to broken
+		GameObject broke = (GameObject)Instantiate(broken, transform.position, transform.rotation);		//transform to broken
 		broke.transform.localScale = Vector3.Scale (transform.localScale, new Vector3(0.6666f, 0.6666f, 0.6666f));	//fatten up to the size of the other two
 		top.transform.DetachChildren();		//detach headband from platform
 
-		int height = -40;
 		// The object is kept rather than destroyed so NewRound can bring it back next round.
-		Vector3 v = transform.position; v.y = height; transform.position = v;	//'delete' a broken platform by placing it inaccessibly below the stage
+		Vector3 v = transform.position; v.y = -40; transform.position = v;	//'delete' a broken platform by placing it inaccessibly below the stage
 	}
 	
 	public void Bend() {				//bend: sound and particles
 		audio.PlayOneShot(audioBreak);
-		GameObject broke = null;
-		broke = (GameObject)Instantiate(breakParticles, transform.position, transform.rotation);	//instantiate particles to take care of it
+		Instantiate(breakParticles, transform.position, transform.rotation);	//instantiate particles to take care of it
 		// Cleared so a second hit does not replay the sound and particles.
 		willBend = false;
 	}
