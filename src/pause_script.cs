@@ -72,7 +72,7 @@ public class pause_script : MonoBehaviour
         InControl.InputManager.OnDeviceAttached += devicesChanged;
         InControl.InputManager.OnDeviceDetached += devicesChanged;
         // Needs an object with exactly this name in the scene, or the next line throws.
-        var settingsObject = GameObject.Find("!!!Settings") as GameObject;
+        var settingsObject = GameObject.Find("!!!Settings");
         this.settings = settingsObject.GetComponent(typeof(settingsScript)) as settingsScript;
         // timeScale carries over across scene loads, so a level loaded while paused would
         // otherwise start frozen.
@@ -136,15 +136,9 @@ public class pause_script : MonoBehaviour
         mainMenu.SetActive(false);
         optionsMenu.SetActive(false);
         resMenu.SetActive(false);
+        for (var i = 0; i < tutBoxes.Length; i++)
         {
-            var i = 0;
-            var boxes = tutBoxes;
-            var count = ((Array)boxes).Length;
-            for (; i < count; i++)
-            {
-                var box = boxes[i];
-                box.SetActive(false);
-            }
+            tutBoxes[i].SetActive(false);
         }
         ReactivateBullshit();
         paused = false;
@@ -174,7 +168,7 @@ public class pause_script : MonoBehaviour
                 this.menuButton = false;
             // OnGUI can run several times per frame, and a held stick stays past 0.7. Each latch
             // makes one press or push act once until it is released.
-            if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Return) || (!(player1 == null) && player1.Action1.WasPressed) || (!(player2 == null) && player2.Action1.WasPressed))
+            if (Input.GetButtonDown("Fire1") || Input.GetKeyDown(KeyCode.Return) || (player1 != null && player1.Action1.WasPressed) || (player2 != null && player2.Action1.WasPressed))
             {
                 if (!this.A)
                 {
@@ -184,7 +178,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.A = false;
-            if (Input.GetKeyDown(KeyCode.Escape) || (!(player1 == null) && player1.Action2.WasPressed) || (!(player2 == null) && player2.Action2.WasPressed))
+            if (Input.GetKeyDown(KeyCode.Escape) || (player1 != null && player1.Action2.WasPressed) || (player2 != null && player2.Action2.WasPressed))
             {
                 if (!this.B)
                 {
@@ -194,7 +188,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.B = false;
-            if (!(player1 == null) && player1.LeftStickY.Value > 0.7f || !(player1 == null) && player1.DPadUp.WasPressed || Input.GetKeyDown(KeyCode.W))
+            if (player1 != null && player1.LeftStickY.Value > 0.7f || player1 != null && player1.DPadUp.WasPressed || Input.GetKeyDown(KeyCode.W))
             {
                 if (!this.up1)
                 {
@@ -204,7 +198,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.up1 = false;
-            if (!(player1 == null) && player1.LeftStickY.Value < -0.7f || !(player1 == null) && player1.DPadDown.WasPressed || Input.GetKeyDown(KeyCode.S))
+            if (player1 != null && player1.LeftStickY.Value < -0.7f || player1 != null && player1.DPadDown.WasPressed || Input.GetKeyDown(KeyCode.S))
             {
                 if (!this.down1)
                 {
@@ -215,7 +209,7 @@ public class pause_script : MonoBehaviour
             else
                 this.down1 = false;
             // Player 2 and the arrow keys drive the same menu as player 1 and WASD.
-            if (!(player2 == null) && player2.LeftStickY.Value > 0.7f || !(player2 == null) && player2.DPadUp.WasPressed || Input.GetKeyDown(KeyCode.UpArrow))
+            if (player2 != null && player2.LeftStickY.Value > 0.7f || player2 != null && player2.DPadUp.WasPressed || Input.GetKeyDown(KeyCode.UpArrow))
             {
                 if (!this.up2)
                 {
@@ -225,7 +219,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.up2 = false;
-            if (!(player2 == null) && player2.LeftStickY.Value < -0.7f || !(player2 == null) && player2.DPadDown.WasPressed || Input.GetKeyDown(KeyCode.DownArrow))
+            if (player2 != null && player2.LeftStickY.Value < -0.7f || player2 != null && player2.DPadDown.WasPressed || Input.GetKeyDown(KeyCode.DownArrow))
             {
                 if (!this.down2)
                 {
@@ -235,7 +229,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.down2 = false;
-            if (!(player1 == null) && player1.LeftStickX.Value > 0.7f || !(player1 == null) && player1.DPadRight.WasPressed || Input.GetKeyDown(KeyCode.D))
+            if (player1 != null && player1.LeftStickX.Value > 0.7f || player1 != null && player1.DPadRight.WasPressed || Input.GetKeyDown(KeyCode.D))
             {
                 if (!this.right1)
                 {
@@ -245,7 +239,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.right1 = false;
-            if (!(player1 == null) && player1.LeftStickX.Value < -0.7f || !(player1 == null) && player1.DPadLeft.WasPressed || Input.GetKeyDown(KeyCode.A))
+            if (player1 != null && player1.LeftStickX.Value < -0.7f || player1 != null && player1.DPadLeft.WasPressed || Input.GetKeyDown(KeyCode.A))
             {
                 if (!this.left1)
                 {
@@ -255,7 +249,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.left1 = false;
-            if (!(player2 == null) && player2.LeftStickX.Value > 0.7f || !(player2 == null) && player2.DPadRight.WasPressed || Input.GetKeyDown(KeyCode.RightArrow))
+            if (player2 != null && player2.LeftStickX.Value > 0.7f || player2 != null && player2.DPadRight.WasPressed || Input.GetKeyDown(KeyCode.RightArrow))
             {
                 if (!this.right2)
                 {
@@ -265,7 +259,7 @@ public class pause_script : MonoBehaviour
             }
             else
                 this.right2 = false;
-            if (!(player2 == null) && player2.LeftStickX.Value < -0.7f || !(player2 == null) && player2.DPadLeft.WasPressed || Input.GetKeyDown(KeyCode.LeftArrow))
+            if (player2 != null && player2.LeftStickX.Value < -0.7f || player2 != null && player2.DPadLeft.WasPressed || Input.GetKeyDown(KeyCode.LeftArrow))
             {
                 if (!this.left2)
                 {
@@ -279,66 +273,63 @@ public class pause_script : MonoBehaviour
     }
     public virtual void MakeSelection()
     {
-        var menu = this.currentM;
         // Main rows: 0 resume, 1 tutorial, 2 options, 3 quit.
-        if (menu == 1)
+        if (this.currentM == 1)
         {
-            var mainSelection = MMSelection;
-            if (mainSelection == 0)
+            if (MMSelection == 0)
             {
                 StartCoroutine(UnPauseGame());
                 audio.PlayOneShot(audioSelect);
             }
-            else if (mainSelection == 1)
+            else if (MMSelection == 1)
             {
                 GoToTut();
                 audio.PlayOneShot(audioSelect);
             }
-            else if (mainSelection == 2)
+            else if (MMSelection == 2)
             {
                 GoToOptions();
                 audio.PlayOneShot(audioSelect);
             }
-            else if (mainSelection == 3)
+            else if (MMSelection == 3)
                 Application.Quit();
         }
-        else if (menu == 2)
+        else if (this.currentM == 2)
         {
             // Option rows: 0 SFX, 1 music, 2 resolution, 3 anti-aliasing, 4 fullscreen, 5 back.
-            var optionSelection = OMSelection;
-            if (optionSelection == 0)
+            if (OMSelection == 0)
             {
                 settings.EnterSVol();
                 SetSVolText();
                 audio.PlayOneShot(audioDown);
             }
-            else if (optionSelection == 1)
+            else if (OMSelection == 1)
             {
                 settings.EnterMVol();
                 SetMVolText();
                 audio.PlayOneShot(audioDown);
             }
-            else if (optionSelection == 2)
+            else if (OMSelection == 2)
             {
                 GoToRes();
                 audio.PlayOneShot(audioSelect);
             }
-            else if (optionSelection == 3)
+            else if (OMSelection == 3)
             {
                 IncreaseAA();
                 audio.PlayOneShot(audioUp);
             }
-            else if (optionSelection == 4)
+            else if (OMSelection == 4)
                 Screen.fullScreen = !Screen.fullScreen;
-            else if (optionSelection == 5)
+            else if (OMSelection == 5)
             {
                 ReturnFromOptions();
                 audio.PlayOneShot(audioCancel);
             }
         }
-        else if (menu == 3)
+        else if (this.currentM == 3)
             NextTut();
-        else if (menu == 4)
+        else if (this.currentM == 4)
         {
             // The highlighted row is always row 1. resOffset 1 puts Cancel there, 0 puts
             // resolutions[0] there, and any higher offset puts resolutions[Length - resOffset + 1]
@@ -360,18 +351,17 @@ public class pause_script : MonoBehaviour
     }
     public virtual void Back()
     {
-        var menu = this.currentM;
-        if (menu == 1)
+        if (this.currentM == 1)
         {
             StartCoroutine(UnPauseGame());
             audio.PlayOneShot(audioSelect);
         }
-        else if (menu == 2)
+        else if (this.currentM == 2)
         {
             ReturnFromOptions();
             audio.PlayOneShot(audioCancel);
         }
-        else if (menu == 3)
+        else if (this.currentM == 3)
         {
             // Back on the first box leaves the tutorial. On any later box it steps back.
             if (currentTut != 0)
@@ -384,7 +374,7 @@ public class pause_script : MonoBehaviour
                 audio.PlayOneShot(audioCancel);
             }
         }
-        else if (menu == 4)
+        else if (this.currentM == 4)
         {
             ReturnFromRes();
             audio.PlayOneShot(audioCancel);
@@ -466,56 +456,44 @@ public class pause_script : MonoBehaviour
     }
     public virtual void UpdateMMenu()
     {
+        for (var i = 0; i < 4; i++)
         {
-            var i = 0;
-            do
-            {
-                // MMtxt needs at least 4 entries. UpdateOMenu needs 6 in OMtxt and UpdateRMenu 8
-                // in RMtxt.
-                if (i == MMSelection)
-                    MMtxt[i].Select();
-                else
-                    MMtxt[i].Unselect();
-                i++;
-            } while (!(i >= 4));
+            // MMtxt needs at least 4 entries. UpdateOMenu needs 6 in OMtxt and UpdateRMenu 8
+            // in RMtxt.
+            if (i == MMSelection)
+                MMtxt[i].Select();
+            else
+                MMtxt[i].Unselect();
         }
     }
     public virtual void UpdateOMenu()
     {
+        for (var i = 0; i < 6; i++)
         {
-            var i = 0;
-            do
-            {
-                if (i == OMSelection)
-                    OMtxt[i].Select();
-                else
-                    OMtxt[i].Unselect();
-                i++;
-            } while (!(i >= 6));
+            if (i == OMSelection)
+                OMtxt[i].Select();
+            else
+                OMtxt[i].Unselect();
         }
     }
     public virtual void UpdateRMenu()
     {
+        for (var i = 0; i < 8; i++)
         {
-            var i = 0;
-            do
-            {
-                // The list is a cycle of Cancel followed by each resolution, rotated by resOffset.
-                // Rows beyond the list end are blank.
-                if (i == resOffset)
-                    RMtxt[i].SetText("Cancel");
-                else if (i > resOffset && i <= resolutions.Length)
-                    RMtxt[i].SetText(string.Empty + resolutions[i - (resOffset + 1)].width + " x " + resolutions[i - (resOffset + 1)].height);
-                else if (i < resOffset)
-                    RMtxt[i].SetText(string.Empty + resolutions[resolutions.Length - resOffset + i].width + " x " + resolutions[resolutions.Length - resOffset + i].height);
-                else
-                    RMtxt[i].SetText(string.Empty);
-                if (i == 1)
-                    RMtxt[i].Select();
-                else
-                    RMtxt[i].Unselect();
-                i++;
-            } while (!(i >= 8));
+            // The list is a cycle of Cancel followed by each resolution, rotated by resOffset.
+            // Rows beyond the list end are blank.
+            if (i == resOffset)
+                RMtxt[i].SetText("Cancel");
+            else if (i > resOffset && i <= resolutions.Length)
+                RMtxt[i].SetText(string.Empty + resolutions[i - (resOffset + 1)].width + " x " + resolutions[i - (resOffset + 1)].height);
+            else if (i < resOffset)
+                RMtxt[i].SetText(string.Empty + resolutions[resolutions.Length - resOffset + i].width + " x " + resolutions[resolutions.Length - resOffset + i].height);
+            else
+                RMtxt[i].SetText(string.Empty);
+            if (i == 1)
+                RMtxt[i].Select();
+            else
+                RMtxt[i].Unselect();
         }
     }
     public virtual void Up()
@@ -711,36 +689,27 @@ public class pause_script : MonoBehaviour
     }
     public virtual void DeactivateBullshit()
     {
+        for (var i = 0; i < toHide.Length; i++)
         {
-            var i = 0;
-            var count = toHide.Length;
-            for (; i < count; i++)
-            {
-                wasActive[i] = toHide[i].activeSelf;
-                toHide[i].SetActive(false);
-            }
+            wasActive[i] = toHide[i].activeSelf;
+            toHide[i].SetActive(false);
         }
     }
     public virtual void ReactivateBullshit()
     {
+        for (var i = 0; i < toHide.Length; i++)
         {
-            var i = 0;
-            var count = toHide.Length;
-            for (; i < count; i++)
-            {
-                if (wasActive[i])
-                    toHide[i].SetActive(true);
-                else
-                    toHide[i].SetActive(false);
-            }
+            if (wasActive[i])
+                toHide[i].SetActive(true);
+            else
+                toHide[i].SetActive(false);
         }
     }
     public virtual IEnumerator UpdateDevicesPS()
     {
         // The device list is re-read one frame after the attach or detach event.
         yield return null;
-        System.Collections.Generic.List<InControl.InputDevice> devices = null;
-        devices = InControl.InputManager.Devices;
+        var devices = InControl.InputManager.Devices;
         this.player1 = null;
         this.player2 = null;
         if (devices.Count > 0)
