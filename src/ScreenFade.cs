@@ -24,7 +24,7 @@ public class ScreenFade : MonoBehaviour
     }
     public virtual void SetScrSize()
     {
-        guiTexture.pixelInset = new Rect(0, 0, (float)Screen.width + 1, (float)Screen.height);
+        guiTexture.pixelInset = new Rect(0, 0, Screen.width + 1, Screen.height);
     }
     public virtual void Update()
     {
@@ -51,7 +51,7 @@ public class ScreenFade : MonoBehaviour
     }
     public virtual void Fade()
     {
-        guiTexture.pixelInset = new Rect(0, 0, (float)Screen.width + 1, (float)Screen.height);
+        guiTexture.pixelInset = new Rect(0, 0, Screen.width + 1, Screen.height);
         fading = true;
         // Stops any fade-in still running, so the two lerps don't pull against each other.
         sceneStarting = false;

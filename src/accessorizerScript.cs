@@ -123,10 +123,8 @@ public class accessorizerScript : MonoBehaviour
 
     public virtual void Start ()
     {
-        GameObject L1 = null;
-        GameObject L2 = null;
-        L1 = GameObject.Find ("Launcher1");
-        L2 = GameObject.Find ("Launcher2");
+        GameObject L1 = GameObject.Find ("Launcher1");
+        GameObject L2 = GameObject.Find ("Launcher2");
 
         P1 = new Guy(L1.GetComponent("launcherScript"), this);
         P2 = new Guy(L2.GetComponent("launcherScript"), this);

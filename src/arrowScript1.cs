@@ -185,8 +185,7 @@ public class arrowScript1 : MonoBehaviour
 
     public virtual void NewRound ()
     {
-        var tempPlace = 1.0f;
-        tempPlace = Random.Range (-0.08f, 0.08f) + defaultRot;
+        var tempPlace = Random.Range (-0.08f, 0.08f) + defaultRot;
         Quaternion rota = transform.localRotation;
         rota.z = tempPlace;
         transform.localRotation = rota;

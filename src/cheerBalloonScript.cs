@@ -25,13 +25,11 @@ public class cheerBalloonScript : MonoBehaviour {
 		// Summing two draws gives a tilt from -54 to 54 degrees, clustered near 0 rather than
 		// spread evenly.
 		guy.eulerAngles = new Vector3(guy.eulerAngles.x, guy.eulerAngles.y, Random.Range(-27f, 27f) + Random.Range(-27f, 27f));	
-		var num = Random.value;
 		// One balloon in four spins, at 90 to 419 degrees per second, in either direction with
 		// equal odds. Otherwise rotSpeed keeps its serialized value.
-		if (num < .25f) {
+		if (Random.value < .25f) {
 			rotSpeed = Random.Range(90, 420);
-			var n = Random.value;
-			if (n < .5f) rotSpeed *= -1;
+			if (Random.value < .5f) rotSpeed *= -1;
 		}
 	}
 

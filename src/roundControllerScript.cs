@@ -412,8 +412,7 @@ public class roundControllerScript : MonoBehaviour
 		
 		// Resetables receive NewRound before the flags below are cleared and launching is
 		// re-enabled.
-		GameObject[] resetees = null;
-		resetees = GameObject.FindGameObjectsWithTag("resetable");
+		GameObject[] resetees = GameObject.FindGameObjectsWithTag("resetable");
 		
 		foreach(GameObject resetee in resetees) {
 			resetee.SendMessage("NewRound");

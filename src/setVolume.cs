@@ -17,9 +17,8 @@ public class setVolume : MonoBehaviour
 	 */
 	public void Awake()
 	{
-		GameObject settingsObj = null;
 		// Needs an object named "!!!Settings" with a settingsScript in the scene.
-		settingsObj = GameObject.Find("!!!Settings");
+		GameObject settingsObj = GameObject.Find("!!!Settings");
 		settings = settingsObj.GetComponent(typeof(settingsScript)) as settingsScript;
 		
 		SetVol();

@@ -16,8 +16,7 @@ public class settingsScript : MonoBehaviour
 	 * If another appears, destroy it. Also Call LoadSettings() to acquire all settings from PlayerPrefs
 	 */
 	public void Awake() {
-		GameObject[] settings = null;
-		settings = GameObject.FindGameObjectsWithTag("settings");
+		GameObject[] settings = GameObject.FindGameObjectsWithTag("settings");
 		// Needs the "settings" tag. Destroy takes effect only at the end of the frame, so a
 		// duplicate still runs LoadSettings below.
 		if (settings.Length > 1) Destroy(gameObject);
