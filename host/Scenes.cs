@@ -50,7 +50,7 @@ public static class Scenes
             var text = Obj("label", item.transform).AddComponent<TextMesh>();
             text.text = label;
             text.characterSize = 0.4f;
-            item.chldrn = new[] { text };
+            item.labels = new[] { text };
             return item;
         }).ToArray();
         return page;
@@ -288,7 +288,7 @@ public static class Scenes
         cheer.AddComponent<Rigidbody>();
         var balloon = cheer.AddComponent<cheerBalloonScript>();
         balloon.guy = Obj("guy", cheer.transform).transform;
-        balloon.s = balloon.guy.gameObject.AddComponent<SpriteRenderer>();
+        balloon.guyRenderer = balloon.guy.gameObject.AddComponent<SpriteRenderer>();
         balloon.txt = Obj("balloon", cheer.transform).AddComponent<TextMesh>();
         balloon.guySpr = new[] { new Sprite { name = "guy1" }, new Sprite { name = "guy2" }, new Sprite { name = "guy3" } };
         balloon.obama = new Sprite { name = "alternative" };

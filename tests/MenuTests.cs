@@ -11,7 +11,7 @@ public class MenuTests
 
     static string Last(string[] output) => output.Last();
     static string[] Options(params string[] input) => Play.Menu(new[] { "S", "S", "Return", "1" }.Concat(input).ToArray());
-    static string Row(int row) => Play.One<MenuScript>().OMtxt[row].chldrn[0].text;
+    static string Row(int row) => Play.One<MenuScript>().OMtxt[row].labels[0].text;
 
     [Fact]
     public void TitleKeyEntersMainMenuWhereTheHighlightWrapsAfterEachTransition()
@@ -79,7 +79,7 @@ public class MenuTests
         var output = Options("S", "1", "S", "1", "Return", "1");
         Assert.Equal("Cancel (0.4) | 640 x 480 (0.7) | 800 x 600 (0.4) | 1024 x 768 (0.4) | 1280 x 720 (0.4) | 1920 x 1080 (0.4)", output[^1]);
         Play.Run(0.1f, KeyCode.S);
-        Assert.Equal("800 x 600", Play.One<MenuScript>().RMtxt[1].chldrn[0].text);
+        Assert.Equal("800 x 600", Play.One<MenuScript>().RMtxt[1].labels[0].text);
         Play.Run(1, KeyCode.Return);
         Assert.Equal((800, 600), (Screen.width, Screen.height));
         var rect = Play.One<Camera>().rect;

@@ -39,9 +39,9 @@ public class PauseTests
         Assert.False(pause.tutBoxes[0].activeSelf);
 
         Keys(KeyCode.DownArrow, KeyCode.Return, KeyCode.D, KeyCode.S, KeyCode.A);
-        Assert.Equal(("SFX vol:100%", "MUSIC vol:50%"), (pause.OMtxt[0].chldrn[0].text, pause.OMtxt[1].chldrn[0].text));
+        Assert.Equal(("SFX vol:100%", "MUSIC vol:50%"), (pause.OMtxt[0].labels[0].text, pause.OMtxt[1].labels[0].text));
         Keys(KeyCode.S, KeyCode.S, KeyCode.Return);
-        Assert.Equal("ANTIALIASING: 8x", pause.OMtxt[3].chldrn[0].text);
+        Assert.Equal("ANTIALIASING: 8x", pause.OMtxt[3].labels[0].text);
         Keys(KeyCode.S, KeyCode.Return);
         Assert.True(Screen.fullScreen);
         Keys(KeyCode.W, KeyCode.W, KeyCode.Return, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.Return);
