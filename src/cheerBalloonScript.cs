@@ -7,7 +7,7 @@ public class cheerBalloonScript : MonoBehaviour {
 	public TextMesh txt;
 	public Sprite[] guySpr;
 	public Sprite obama;
-	public SpriteRenderer s;
+	public SpriteRenderer guyRenderer;
 
 	public int rotSpeed;
 
@@ -16,7 +16,7 @@ public class cheerBalloonScript : MonoBehaviour {
 	/// the obama sprite; reversing the order would lose that swap.
 	/// </summary>
 	public void Start () {
-		s.sprite = guySpr[Random.Range(0, guySpr.Length)];
+		guyRenderer.sprite = guySpr[Random.Range(0, guySpr.Length)];
 		SetText();
 		SetGuyRot();
 	}
@@ -218,19 +218,19 @@ public class cheerBalloonScript : MonoBehaviour {
 				break;
 			case 57:
 				txt.text = "God bless\nthe USA!";
-				s.sprite = obama;
+				guyRenderer.sprite = obama;
 				break;
 			case 58:
 				txt.text = "This nation\nsalutes you!";
-				s.sprite = obama;
+				guyRenderer.sprite = obama;
 				break;
 			case 59:
 				txt.text = "Yes\nwe can!";
-				s.sprite = obama;
+				guyRenderer.sprite = obama;
 				break;
 			case 60:
 				txt.text = "Change has\ncome to\nAmerica!";
-				s.sprite = obama;
+				guyRenderer.sprite = obama;
 				break;
 			case 61:
 				txt.text = "Radical!";

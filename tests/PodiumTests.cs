@@ -79,7 +79,7 @@ public class PodiumTests
         var balloons = Enumerable.Range(0, 400).Select(i => ((Transform)Object.Instantiate(prefab, Vector3.zero, Quaternion.identity)).GetComponent<cheerBalloonScript>()).ToList();
         Play.Run(0.1f);
         Assert.All(balloons, b => Assert.NotEqual("", b.txt.text));
-        var alternative = balloons.Where(b => b.s.sprite == b.obama).Select(b => b.txt.text).Distinct().ToList();
+        var alternative = balloons.Where(b => b.guyRenderer.sprite == b.obama).Select(b => b.txt.text).Distinct().ToList();
         Assert.InRange(alternative.Count, 1, 4);
         Assert.All(alternative, t => Assert.Contains(t, new[] { "God bless\nthe USA!", "This nation\nsalutes you!", "Yes\nwe can!", "Change has\ncome to\nAmerica!" }));
         Assert.Contains(balloons, b => b.guy.eulerAngles.z > 1 && b.guy.eulerAngles.z < 359);
