@@ -143,7 +143,7 @@ public class accessorizerScript : MonoBehaviour
     public void DisplayMessage (string msg)
     {
         whatYouWon.text = msg;
-        foreach (TextMesh ua in txtm)
-            ua.text = msg;
+        foreach (TextMesh textMesh in txtm)
+            textMesh.text = msg;
     }
 }
