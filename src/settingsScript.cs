@@ -35,7 +35,7 @@ public class settingsScript : MonoBehaviour
 		if (mVol >= .1f) mVol -= .1f;
 		else mVol = 0;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* Raising music volume.
@@ -44,7 +44,7 @@ public class settingsScript : MonoBehaviour
 		if (mVol <= .9f) mVol += .1f;
 		else mVol = 1;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* For the -settings- menu, the pressing of enter lowers the volume; at the bottom it toggles 0<->1
@@ -56,7 +56,7 @@ public class settingsScript : MonoBehaviour
 		else if (mVol == 0) mVol = 1;
 		else mVol = 0;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* same as for LowerVol, but for SFX.
@@ -65,7 +65,7 @@ public class settingsScript : MonoBehaviour
 		if (sVol >= .1f) sVol -= .1f;
 		else sVol = 0;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* same as for RaiseVol, but for SFX.
@@ -74,7 +74,7 @@ public class settingsScript : MonoBehaviour
 		if (sVol <= 0.9f) sVol += .1f;
 		else sVol = 1;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* same as for EnterVol, but for SFX.
@@ -84,13 +84,13 @@ public class settingsScript : MonoBehaviour
 		else if (sVol == 0) sVol = 1;
 		else sVol = 0;
 		
-		sVolume();
+		UpdateVolumes();
 	}
 	
 	/* When any of the volumes are changed, make sure that all volumes that reference
 	 * this settingsScript is changed. Done so by calling SetVol on all volume objects
 	 */
-	public void sVolume() {
+	public void UpdateVolumes() {
 		var volumes = FindObjectsOfType(typeof(setVolume)) as setVolume[];
 		foreach (var volume in volumes) volume.SetVol();
 	}
