@@ -173,7 +173,7 @@ public class roundControllerScript : MonoBehaviour
 			else if ((p1HasHit || wrestler1.IsSleeping() == true) && (p2HasHit || wrestler2.IsSleeping() == true)) {
 				StartCoroutine(NextRound());
 			}
-			else if ((p1HasHit && wrestler2.angularVelocity.magnitude <= 0.1f) || (p2HasHit && !(wrestler1.angularVelocity.magnitude > 0.1f))) {
+			else if ((p1HasHit && wrestler2.angularVelocity.magnitude <= 0.1f) || (p2HasHit && wrestler1.angularVelocity.magnitude <= 0.1f)) {
 				countDown -= Time.deltaTime; if (countDown <= 0)
 					{StartCoroutine(NextRound()) ;}
 			}
@@ -181,16 +181,16 @@ public class roundControllerScript : MonoBehaviour
 				// A launched round lasts at most expireTimer seconds, 8 by default. After contact,
 				// countDown also runs while both are still.
 				expireTimer -= Time.deltaTime;
-				if (hasHit && !(wrestler1.angularVelocity.magnitude > 0.1f) && !(wrestler2.angularVelocity.magnitude > 0.1f))
+				if (hasHit && wrestler1.angularVelocity.magnitude <= 0.1f && wrestler2.angularVelocity.magnitude <= 0.1f)
 					{countDown -= Time.deltaTime; }
 				if (expireTimer <= 0 || countDown <= 0) 
 					{StartCoroutine(NextRound()) ;} 
 			}
 		}
-		else if (!(currentScore >= 1) && !hasLaunched && canLaunch) {
+		else if (currentScore < 1 && !hasLaunched && canLaunch) {
 			// The meter fills at 0.13 per second, so it takes about 7.7 s to go from 0 to 1. It is
 			// clamped at 1.
-			currentScore += Time.deltaTime * .13F; if (!(currentScore <= 1))
+			currentScore += Time.deltaTime * .13F; if (currentScore > 1)
 				{currentScore = 1 ;}
 				
 			// The hand shows once this charge would be enough to win the match on a KO. For
