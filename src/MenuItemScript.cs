@@ -13,7 +13,7 @@ public class MenuItemScript : MonoBehaviour {
 		Vector3 scale = transform.localScale;
 		scale.z = 0.5f;
 		transform.localScale = scale;
-		// Every label in labels gets the same size; a null array throws here.
+		// Every label gets the same size; a null labels array throws here.
 		foreach (TextMesh label in labels) label.characterSize = 0.7f;
 	}
 	/// <summary>
